@@ -85,7 +85,7 @@ namespace IXVEVO.TouchpointAnalyticsClient.Providers.SystemState
             // This is the share of free physical memory, e.g. 2048 MiB available of 8192 MiB total
             // gives 25.0, so the usage reported is 75.0. A total of 0 yields Infinity or NaN
             // rather than an exception.
-            double available = ((double)SystemMemoryUsage.GetPhysicalAvailableMemoryInMiB() / (double)SystemMemoryUsage.GetTotalMemoryInMiB()) * 100.0;
+            double available = ((double)SystemMemoryUsage.GetPhysicalAvailableMemoryInMiB() / SystemMemoryUsage.GetTotalMemoryInMiB()) * 100.0;
             return 100.0 - available;
         }
 
