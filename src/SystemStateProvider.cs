@@ -99,8 +99,7 @@ namespace IXVEVO.TouchpointAnalyticsClient.Providers.SystemState
         {
             // The flags output is required by the signature but not used; only the boolean result
             // matters.
-            int flags = 0;
-            return IsNetworkAlive(out flags);
+            return IsNetworkAlive(out int flags);
         }
 
         protected virtual bool HasInternetConnection()
