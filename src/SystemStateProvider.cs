@@ -23,7 +23,7 @@ namespace IXVEVO.TouchpointAnalyticsClient.Providers.SystemState
         public override void CollectNewDataClasses(ProviderStateFile providerStateFile, IDataClassCollector dataClassCollector)
         {
             // The provider always emits exactly one snapshot per collection.
-            List<SystemStateDataClass> list = new List<SystemStateDataClass>();
+            List<SystemStateDataClass> dataClasses = new List<SystemStateDataClass>();
 
             SystemStateDataClass systemStateData = new SystemStateDataClass();
             systemStateData.CpuUsage = CpuUsage();
@@ -38,9 +38,9 @@ namespace IXVEVO.TouchpointAnalyticsClient.Providers.SystemState
             systemStateData.TcpFailedConnectionAttempts = tcpStatistics.FailedConnectionAttempts;
             systemStateData.TcpErrorsReceived = tcpStatistics.ErrorsReceived;
 
-            list.Add(systemStateData);
+            dataClasses.Add(systemStateData);
 
-            CollectDataClasses(list, dataClassCollector);
+            CollectDataClasses(dataClasses, dataClassCollector);
         }
 
         private string NetworkConnection()
